@@ -16,9 +16,9 @@ public class CreateTimeButton : MonoBehaviour
     public int intervalPerSecond = 2;
     public int buttonNum
     {
-        // 8 steps per panel times the interval; the default of 2 gives 16 buttons, matching the
-        // 16-entry pattern arrays in SerialController.
-        get { return 8 * intervalPerSecond; }
+        // 8 steps per panel times the interval, at most the 16 entries of the pattern arrays in
+        // SerialController; the default of 2 gives 16 buttons.
+        get { return System.Math.Min(8 * intervalPerSecond, 16); }
     }
     public float delayTime
     {

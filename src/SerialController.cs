@@ -20,6 +20,7 @@ public class SerialController : MonoBehaviour
     void Start()
     {
         nowTime = 0;
+        sp.ReadTimeout = 1000;
         // Every step starts as "0000" so the first send never contains nulls.
         for (int i = 0; i < 16; i++)
         {
@@ -53,7 +54,7 @@ public class SerialController : MonoBehaviour
             sp.Write("Start Sending...");
 
             string str;
-            // ReadLine blocks the main thread until a newline arrives or the port times out.
+            // ReadLine blocks the main thread until a newline arrives or the port times out after 1 s.
             str = sp.ReadLine();
 
             print("Recv: " + str);

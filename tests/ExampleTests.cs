@@ -13,9 +13,9 @@ public class ExampleTests
         })!;
         example.StandardInput.Write(input);
         example.StandardInput.Close();
-        var output = example.StandardOutput.ReadToEnd();
-        example.WaitForExit();
-        return output;
+        // An example that hangs is stopped, and what it printed is kept.
+        if (!example.WaitForExit(20000)) example.Kill();
+        return example.StandardOutput.ReadToEnd();
     }
 
     static string[] Shown(string output, string panel) => output.Split('\n').Where(l => l.StartsWith(panel + ":")).ToArray();
@@ -72,6 +72,23 @@ public class ExampleTests
             var output = Run($"click {mode} 2 3\nsend {mode}\nwait 1\n");
             Assert.Contains("Recv: Start Sending...", output);
             Assert.Contains("Recv: " + new string('0', 8) + step + new string('0', 52), output);
+        }
+        finally
+        {
+            board.Kill(true);
+        }
+    }
+
+    [Fact]
+    public void SendToABoardThatAnswersWithoutANewlineTimesOutAndGoesOn()
+    {
+        var board = Process.Start("socat", "PTY,link=/dev/cu.usbserial-AI0443U0,rawer,wait-slave EXEC:cat");
+        try
+        {
+            SpinWait.SpinUntil(() => File.Exists("/dev/cu.usbserial-AI0443U0"), 5000);
+            var output = Run("send dir\nwait 1\nshow\n");
+            Assert.Contains("TimeoutException", output);
+            Assert.Single(Shown(output, "dir"));
         }
         finally
         {
