@@ -18,6 +18,21 @@ public class ExampleTests
         return example.StandardOutput.ReadToEnd();
     }
 
+    // Runs the example while a board, started by the given command, serves the port; the board is stopped after.
+    static string RunWithBoard(string board, string arguments, string input)
+    {
+        var process = Process.Start(board, arguments);
+        try
+        {
+            SpinWait.SpinUntil(() => File.Exists("/dev/cu.usbserial-AI0443U0"), 5000);
+            return Run(input);
+        }
+        finally
+        {
+            process.Kill(true);
+        }
+    }
+
     static string[] Shown(string output, string panel) => output.Split('\n').Where(l => l.StartsWith(panel + ":")).ToArray();
 
     static string Steps(string group, int step) =>
@@ -65,34 +80,17 @@ public class ExampleTests
     [InlineData("nondir", "1110")]
     public void SendWritesTheModesPatternToTheBoard(string mode, string step)
     {
-        var board = Process.Start("bash", Path.Combine(AppContext.BaseDirectory, "../../../../stubs/arduino.sh"));
-        try
-        {
-            SpinWait.SpinUntil(() => File.Exists("/dev/cu.usbserial-AI0443U0"), 5000);
-            var output = Run($"click {mode} 2 3\nsend {mode}\nwait 1\n");
-            Assert.Contains("Recv: Start Sending...", output);
-            Assert.Contains("Recv: " + new string('0', 8) + step + new string('0', 52), output);
-        }
-        finally
-        {
-            board.Kill(true);
-        }
+        var output = RunWithBoard("bash", Path.Combine(AppContext.BaseDirectory, "../../../../stubs/arduino.sh"),
+            $"click {mode} 2 3\nsend {mode}\nwait 1\n");
+        Assert.Contains("Recv: Start Sending...", output);
+        Assert.Contains("Recv: " + new string('0', 8) + step + new string('0', 52), output);
     }
 
     [Fact]
     public void SendToABoardThatAnswersWithoutANewlineTimesOutAndGoesOn()
     {
-        var board = Process.Start("socat", "PTY,link=/dev/cu.usbserial-AI0443U0,rawer,wait-slave EXEC:cat");
-        try
-        {
-            SpinWait.SpinUntil(() => File.Exists("/dev/cu.usbserial-AI0443U0"), 5000);
-            var output = Run("send dir\nwait 1\nshow\n");
-            Assert.Contains("TimeoutException", output);
-            Assert.Single(Shown(output, "dir"));
-        }
-        finally
-        {
-            board.Kill(true);
-        }
+        var output = RunWithBoard("socat", "PTY,link=/dev/cu.usbserial-AI0443U0,rawer,wait-slave EXEC:cat", "send dir\nwait 1\nshow\n");
+        Assert.Contains("TimeoutException", output);
+        Assert.Single(Shown(output, "dir"));
     }
 }
