@@ -14,7 +14,7 @@ public class SerialController : MonoBehaviour
     public string[] nonDirectRecv = new string[16];
     public string[] directRecv = new string[16];
     int nowTime;
-    int flag;
+    int sent;
 
     // Start is called before the first frame update
     void Start()
@@ -69,17 +69,17 @@ public class SerialController : MonoBehaviour
             if (str != string.Empty)
             {
                 print("Recv: " + str);
-                // The port closes after a non-empty second reply, and flag = 1 keeps the else
+                // The port closes after a non-empty second reply, and sent = 1 keeps the else
                 // branch from reopening it.
                 sp.Close();
-                flag = 1;
+                sent = 1;
             }
         }
         else
         {
-            // Opening only happens while flag is 0, so the port is opened on one pass and data is
+            // Opening only happens while sent is 0, so the port is opened on one pass and data is
             // sent on the next.
-            if (flag == 0)
+            if (sent == 0)
             {
                 //如果尚未接通,就連通串口
                 sp.Open();
@@ -120,12 +120,12 @@ public class SerialController : MonoBehaviour
             {
                 print("Recv: " + str);
                 sp.Close();
-                flag = 1;
+                sent = 1;
             }
         }
         else
         {
-            if (flag == 0)
+            if (sent == 0)
             {
                 //如果尚未接通,就連通串口
                 sp.Open();
