@@ -61,8 +61,6 @@ public class SerialController : MonoBehaviour
 
             sp.Write(string.Join("", directRecv));
 
-            str = string.Empty;
-
             //利用ReadLine()方法读取,ReadLine()方法会返回一个string类型。
             str = sp.ReadLine();
 
@@ -110,8 +108,6 @@ public class SerialController : MonoBehaviour
 
             // Same exchange as single-channel mode, but the cumulative array is sent instead.
             sp.Write(string.Join("", nonDirectRecv));
-
-            str = string.Empty;
 
             //利用ReadLine()方法读取,ReadLine()方法会返回一个string类型。
             str = sp.ReadLine();
